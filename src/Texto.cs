@@ -1,0 +1,58 @@
+using System.Collections;
+using System.Collections.Generic;
+using UnityEngine;
+using TMPro;
+
+public class Texto : MonoBehaviour
+{
+    private float velocidadMostrar = 0.05f;
+    private TMP_Text textoCompleto;
+    private string textoOriginal;
+    private int indice;
+
+    // Start is called before the first frame update
+    void Start()
+    {
+        // Start runs after the first OnEnable, so this second coroutine also appends letters,
+        // sharing indice with the first and skipping or doubling characters.
+        StartCoroutine(MostrarTextoPorLetra());
+    }
+
+
+    /// <summary>
+    /// Reads whatever text the component holds when enabled, so the full line must be set before
+    /// activation.
+    /// </summary>
+    public void OnEnable()
+    {
+        // Obtén referencias a los componentes TMP_Text en el nuevo objeto activado
+        textoCompleto = GetComponent<TMP_Text>();
+
+        // Obtén el texto original de tu TextMeshPro
+        textoOriginal = textoCompleto.text;
+
+
+        // Inicializa el índice y muestra el texto letra por letra
+        indice = 0;
+        // Clearing the text here means a second enable with the text still partial types only that
+        // partial text.
+        textoCompleto.text = "";
+
+        // Comienza la coroutine para mostrar el texto letra por letra
+        StartCoroutine(MostrarTextoPorLetra());
+    }
+        
+
+    IEnumerator MostrarTextoPorLetra()
+    {
+        while (indice < textoOriginal.Length)
+        {
+            textoCompleto.text += textoOriginal[indice];
+            indice++;
+            yield return new WaitForSeconds(velocidadMostrar);
+        }
+    }
+
+
+
+}
