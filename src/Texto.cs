@@ -13,9 +13,6 @@ public class Texto : MonoBehaviour
     // Start is called before the first frame update
     void Start()
     {
-        // Start runs after the first OnEnable, so this second coroutine also appends letters,
-        // sharing indice with the first and skipping or doubling characters.
-        StartCoroutine(MostrarTextoPorLetra());
     }
 
 
