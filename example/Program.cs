@@ -12,9 +12,10 @@ void Jugar(float segundos, Func<string> visto)
     for (int frame = 0; frame <= segundos * 100; frame++)
     {
         Engine.Run(frame == 0 ? 0f : 0.01f);
-        if (visto() != antes)
+        string ahora = visto();
+        if (ahora != antes)
         {
-            antes = visto();
+            antes = ahora;
             Console.WriteLine($"[{Engine.Now:0.00} s] {antes}");
         }
     }
