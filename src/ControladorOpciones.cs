@@ -14,11 +14,11 @@ public class ControladorOpciones : MonoBehaviour
     {
         // Slider value v becomes decibels as 20*log10(v): 1 gives 0 dB, 0.1 gives -20 dB. A stored
         // 0 gives -infinity, so sliders need a minimum above zero.
-        audioMusica.SetFloat("Musica", Mathf.Log10(PlayerPrefs.GetFloat("Musica")) * 20);
-        audioSonidos.SetFloat("Sonidos", Mathf.Log10(PlayerPrefs.GetFloat("Sonidos")) * 20);
+        audioMusica.SetFloat("Musica", Mathf.Log10(PlayerPrefs.GetFloat("Musica", 1f)) * 20);
+        audioSonidos.SetFloat("Sonidos", Mathf.Log10(PlayerPrefs.GetFloat("Sonidos", 1f)) * 20);
 
-        sliderMusica.value = PlayerPrefs.GetFloat("Musica");
-        sliderSonido.value = PlayerPrefs.GetFloat("Sonidos");
+        sliderMusica.value = PlayerPrefs.GetFloat("Musica", 1f);
+        sliderSonido.value = PlayerPrefs.GetFloat("Sonidos", 1f);
 
     }
 

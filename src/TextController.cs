@@ -24,6 +24,7 @@ public class TextController : MonoBehaviour
     public TMP_Text textoCompleto;
     private string textoOriginal;
     private int indice;
+    private Coroutine escritura;
 
     public Image imageIzq;
     public Image imageDer;
@@ -168,9 +169,11 @@ public class TextController : MonoBehaviour
                 imageIzq.color = new Color(1f, 1f, 1f, 1f);
             }
 
-            // Earlier typing coroutines are not stopped; calling again mid-line leaves both
-            // appending to the same text.
-            StartCoroutine(MostrarTextoPorLetra());
+            if (escritura != null)
+            {
+                StopCoroutine(escritura);
+            }
+            escritura = StartCoroutine(MostrarTextoPorLetra());
         }
         else
         {
@@ -188,9 +191,13 @@ public class TextController : MonoBehaviour
     IEnumerator RegresarHijo()
     {
         // Runs alongside the typing of the empty line, which finishes instantly.
+        int siguiente = numTexto + 1; // La entrada tras la vacía; un clic en la espera la deja atrás
         yield return new WaitForSeconds(3); // Espera 3 segundos
         imageIzq.transform.SetAsFirstSibling();
-        SiguienteTexto();
+        if (numTexto == siguiente)
+        {
+            SiguienteTexto();
+        }
     }
 
     IEnumerator MostrarTextoPorLetra()

@@ -31,12 +31,16 @@ public class Texto : MonoBehaviour
 
         // Inicializa el índice y muestra el texto letra por letra
         indice = 0;
-        // Clearing the text here means a second enable with the text still partial types only that
-        // partial text.
         textoCompleto.text = "";
 
         // Comienza la coroutine para mostrar el texto letra por letra
         StartCoroutine(MostrarTextoPorLetra());
+    }
+
+    // Puts the whole line back for the next OnEnable to read.
+    void OnDisable()
+    {
+        textoCompleto.text = textoOriginal;
     }
         
 

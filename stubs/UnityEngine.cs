@@ -46,6 +46,11 @@ namespace UnityEngine
             {
                 components.OfType<MonoBehaviour>().ToList().ForEach(b => b.Call("OnEnable"));
             }
+            if (!value && wasActive)
+            {
+                components.OfType<MonoBehaviour>().ToList().ForEach(b => b.Call("OnDisable"));
+                Engine.Stop(c => c.owner == this);
+            }
         }
     }
 
@@ -87,7 +92,20 @@ namespace UnityEngine
             GetType().GetMethod(method, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic)?.Invoke(this, null);
         }
 
-        public void StartCoroutine(IEnumerator routine) => Engine.Advance(routine);
+        public Coroutine StartCoroutine(IEnumerator routine)
+        {
+            Coroutine coroutine = new Coroutine { routine = routine, owner = gameObject };
+            Engine.Advance(coroutine);
+            return coroutine;
+        }
+
+        public void StopCoroutine(Coroutine coroutine) => Engine.Stop(c => c == coroutine);
+    }
+
+    public class Coroutine
+    {
+        internal IEnumerator routine;
+        internal GameObject owner;
     }
 
     public class WaitForSeconds
@@ -103,7 +121,7 @@ namespace UnityEngine
     public static class Engine
     {
         private static readonly List<MonoBehaviour> notStarted = new List<MonoBehaviour>();
-        private static readonly Dictionary<IEnumerator, double> wakeTimes = new Dictionary<IEnumerator, double>();
+        private static readonly Dictionary<Coroutine, double> wakeTimes = new Dictionary<Coroutine, double>();
         public static double Now { get; private set; }
 
         // What the loader does with a scene's [SerializeField] values.
@@ -122,17 +140,19 @@ namespace UnityEngine
         }
 
         // Runs a routine up to its next yield; a WaitForSeconds puts its next step that far ahead.
-        internal static void Advance(IEnumerator routine)
+        internal static void Advance(Coroutine coroutine)
         {
-            if (routine.MoveNext())
+            if (coroutine.routine.MoveNext())
             {
-                wakeTimes[routine] = Now + ((routine.Current as WaitForSeconds)?.seconds ?? 0);
+                wakeTimes[coroutine] = Now + ((coroutine.routine.Current as WaitForSeconds)?.seconds ?? 0);
             }
             else
             {
-                wakeTimes.Remove(routine);
+                wakeTimes.Remove(coroutine);
             }
         }
+
+        internal static void Stop(Func<Coroutine, bool> which) => wakeTimes.Keys.Where(which).ToList().ForEach(c => wakeTimes.Remove(c));
 
         // Runs a frame now, then one every hundredth of a second of simulated time until seconds have passed.
         public static void Run(float seconds)
@@ -145,9 +165,9 @@ namespace UnityEngine
                     notStarted.Remove(behaviour);
                     behaviour.Call("Start");
                 }
-                foreach (IEnumerator routine in wakeTimes.Where(w => w.Value <= Now + 1e-6).Select(w => w.Key).ToList())
+                foreach (Coroutine coroutine in wakeTimes.Where(w => w.Value <= Now + 1e-6).Select(w => w.Key).ToList().Where(wakeTimes.ContainsKey))
                 {
-                    Advance(routine);
+                    Advance(coroutine);
                 }
                 if (Now >= end)
                 {
@@ -179,17 +199,15 @@ namespace UnityEngine
 
     public static class ColorUtility
     {
-        // Reads "#RRGGBB" (opaque) or "#RRGGBBAA".
+        // Reads "#RRGGBB", opaque.
         public static bool TryParseHtmlString(string htmlString, out Color color)
         {
             color = default;
-            if (htmlString == null || !htmlString.StartsWith("#") || (htmlString.Length != 7 && htmlString.Length != 9)
-                || !uint.TryParse(htmlString.Substring(1), NumberStyles.AllowHexSpecifier, null, out uint rgba))
+            if (htmlString?.Length != 7 || htmlString[0] != '#' || !uint.TryParse(htmlString.Substring(1), NumberStyles.AllowHexSpecifier, null, out uint rgb))
             {
                 return false;
             }
-            rgba = htmlString.Length == 7 ? rgba << 8 | 0xFF : rgba;
-            color = new Color((rgba >> 24) / 255f, (rgba >> 16 & 0xFF) / 255f, (rgba >> 8 & 0xFF) / 255f, (rgba & 0xFF) / 255f);
+            color = new Color((rgb >> 16) / 255f, (rgb >> 8 & 0xFF) / 255f, (rgb & 0xFF) / 255f, 1f);
             return true;
         }
     }
@@ -208,7 +226,7 @@ namespace UnityEngine
     {
         private static readonly Dictionary<string, float> values = new Dictionary<string, float>();
 
-        public static float GetFloat(string key) => values.GetValueOrDefault(key);
+        public static float GetFloat(string key, float defaultValue = 0f) => values.GetValueOrDefault(key, defaultValue);
 
         public static void SetFloat(string key, float value) => values[key] = value;
     }

@@ -1,3 +1,4 @@
+using System.Linq;
 using TMPro;
 using UnityEngine;
 using UnityEngine.Audio;
@@ -32,9 +33,11 @@ public class Pruebas
     {
         AudioMixer musica = new AudioMixer(), sonidos = new AudioMixer();
         ControladorOpciones opciones = AbrirOpciones(musica, sonidos, new GameObject().AddComponent<Slider>(), new GameObject().AddComponent<Slider>());
+        Assert.True(musica.GetFloat("Musica", out float decibelesMusica));
+        Assert.Equal(0f, decibelesMusica);
         opciones.ControlMusica(0.5f);
         opciones.ControlSonidos(0.1f);
-        Assert.True(musica.GetFloat("Musica", out float decibelesMusica));
+        Assert.True(musica.GetFloat("Musica", out decibelesMusica));
         Assert.Equal(-6.02f, decibelesMusica, 0.01f);
         Assert.Equal(0.1f, PlayerPrefs.GetFloat("Sonidos"));
 
@@ -96,15 +99,27 @@ public class Pruebas
     }
 
     [Fact]
+    public void DialogoConUnClicAntesDeTiempoNiDoblaLetrasNiSaltaEntradas()
+    {
+        TextController dialogo = Escena.Dialogo(0.1f, new MyArrayElement { Name = "Vigilante", Text = "" }, new MyArrayElement { Name = "", Text = "Fin" });
+        Engine.Run(0.05f);
+        dialogo.SiguienteTexto();
+        Engine.Run(0.1f);
+        Assert.Equal("Fi", dialogo.textoCompleto.text);
+        Engine.Run(3f);
+        Assert.False(dialogo.decision.activeSelf);
+    }
+
+    [Fact]
     public void TextoEscribeSuLineaLetraPorLetraCadaVezQueSeMuestra()
     {
         GameObject objeto = new GameObject();
         TMP_Text linea = objeto.AddComponent<TMP_Text>();
         linea.text = "Hola";
         objeto.AddComponent<Texto>();
-        for (int vez = 0; vez < 2; vez++)
+        for (int vez = 0; vez < 3; vez++)
         {
-            foreach (string esperado in new[] { "H", "Ho", "Hol", "Hola" })
+            foreach (string esperado in new[] { "H", "Ho", "Hol", "Hola" }.Take(vez == 1 ? 2 : 4))
             {
                 Assert.Equal(esperado, linea.text);
                 Engine.Run(0.05f);
